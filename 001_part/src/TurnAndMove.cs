@@ -1,0 +1,12 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public partial class TurnAndMove : MonoBehaviour
+{
+    public TurnAndMove() { angleX = 45f; angleY = 45f; angleZ = 45f; }
+    /// <summary>
+    /// Scaling by deltaTime makes the angles degrees per second, not per frame.
+    /// </summary>
+    public void Update() => transform.Rotate(new UnityEngine.Vector3(angleX, angleY, angleZ) * UnityEngine.Time.deltaTime);
+}
