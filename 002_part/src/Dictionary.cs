@@ -52,6 +52,15 @@ public abstract class Dictionary {
 	}
 		
 	/// <summary>
+	/// Adds the texts in the order of UIText, for Create.
+	/// </summary>
+	protected void Add(params string[] texts) {
+		for (int i = 0; i < texts.Length; i++) {
+			d.Add((UIText) i, texts[i]);
+		}
+	}
+	
+	/// <summary>
 	/// A key that Create never added yields null.
 	/// </summary>
 	public string GetString(UIText uiText) {

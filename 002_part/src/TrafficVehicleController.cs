@@ -116,7 +116,7 @@ public class TrafficVehicleController : MonoBehaviour {
 		float sideWardsOffset = 0;
 		if (state == State.SWITCHING_RIGHT) {
 			if (transform.position.x >= switchingTargetX) {
-				sideWardsOffset = transform.position.x - switchingTargetX;
+				sideWardsOffset = switchingTargetX - transform.position.x;
 				changeState (State.NORMAL);
 			} else {
 				// Sideways speed follows forward speed. At the switching speed of 12 that is 12 ×
@@ -125,7 +125,7 @@ public class TrafficVehicleController : MonoBehaviour {
 			}
 		} else if (state == State.SWITCHING_LEFT) {
 			if (transform.position.x <= switchingTargetX) {
-				sideWardsOffset = transform.position.x - switchingTargetX;
+				sideWardsOffset = switchingTargetX - transform.position.x;
 				changeState (State.NORMAL);
 			} else {
 				sideWardsOffset = -currentSpeed * switchingSideXFactor * Time.deltaTime;

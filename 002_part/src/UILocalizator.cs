@@ -23,10 +23,15 @@ public class UILocalizator : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The instance must be replaced before TranslateUI, which reads it.
+	/// The instance must be replaced before TranslateUI, which reads it. An unknown code is not
+	/// saved, since the next start could not create a dictionary from it.
 	/// </summary>
 	public void OnSwitchLangClicked(string lang) {
+		Dictionary current = INSTANCE;
 		CreateInstance(lang);
+		if (INSTANCE == current) {
+			return;
+		}
 		SaveLang(lang);
 		TranslateUI();
 	}

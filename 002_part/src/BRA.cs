@@ -1,0 +1,14 @@
+/// <summary>
+/// Brazilian Portuguese, in the order of Dictionary.UIText.
+/// </summary>
+public class BRA : Dictionary {
+	
+	public override void Create () {
+		Add ("JOGAR", "MELHORES JOGADORES", "MAIS JOGOS", "NOVIDADES", "CONFIGURAÇÕES", "PRESENTES",
+			"MÚSICA", "DIREÇÃO", "MELHOR", "MOEDAS", "VOLTAR", "PRÓXIMO", "COMPRAR", "ITEM COMPRADO",
+			"MOEDAS INSUFICIENTES", "CARREGANDO", "ADQUIRIDO", "TOQUE PARA COMEÇAR", "VOCÊ MORREU",
+			"RECORDE", "ULTRAPASSAGENS POR POUCO", "JOGO PAUSADO", "FIM DE JOGO", "AGUARDE",
+			"SERVIÇO INDISPONÍVEL", "VÍDEO", "PARABÉNS! VOCÊ GANHOU", "ESTÁ SE DIVERTINDO?",
+			"AVALIE O JOGO", "FECHAR", "AVALIAR", "DINHEIRO GANHO", "TOTAL DE PASSAGENS POR POUCO");
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class Log
+{
+	public static void i (string message)
+	{
+		Debug.Log (message);
+	}
+}

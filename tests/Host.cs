@@ -1,0 +1,40 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the example's scenes afresh, with no saved preferences, and keeps what the
+/// game prints (Out) and logs (Log).</summary>
+public abstract class Host
+{
+	protected readonly StringWriter Out = new StringWriter(), Log = new StringWriter();
+
+	protected Host()
+	{
+		File.Delete("playerprefs.txt");
+		Engine.Reset();
+		GameController.CRASH_COUNT = 0;
+		VehicleSelectMenuController.SELECTED_VEHICLE_INDEX = 0;
+		UILocalizator.CreateInstance("ENG");
+		System.Console.SetOut(Out);
+		System.Console.SetError(Log);
+		Scenes.Register();
+	}
+
+	protected static void Do(params string[] lines)
+	{
+		foreach (string line in lines)
+			Program.Run(line);
+	}
+
+	protected static T Find<T>() where T : Object
+	{
+		return Object.FindObjectOfType<T>();
+	}
+
+	protected static string TextOf(string name)
+	{
+		return System.Array.Find(Object.FindObjectsOfType<UnityEngine.UI.Text>(), t => t.name == name)?.text;
+	}
+}
