@@ -22,19 +22,9 @@ public abstract class Host
 		Scenes.Register();
 	}
 
-	protected static void Do(params string[] lines)
-	{
-		foreach (string line in lines)
-			Program.Run(line);
-	}
+	protected static void Do(params string[] lines) => System.Array.ForEach(lines, Program.Run);
 
-	protected static T Find<T>() where T : Object
-	{
-		return Object.FindObjectOfType<T>();
-	}
+	protected static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
 
-	protected static string TextOf(string name)
-	{
-		return System.Array.Find(Object.FindObjectsOfType<UnityEngine.UI.Text>(), t => t.name == name)?.text;
-	}
+	protected static string TextOf(string name) => System.Array.Find(Object.FindObjectsOfType<UnityEngine.UI.Text>(), t => t.name == name)?.text;
 }

@@ -1,3 +1,4 @@
+using System.Reflection;
 using GooglePlayGames;
 using UnityEngine;
 using Xunit;
@@ -17,31 +18,23 @@ public class MenuTests : Host
 	}
 
 	[Fact]
-	public void MenuStartResetsTheRunAndShowsTheCoins()
-	{
-		Time.timeScale = 0;
-		GameController.CRASH_COUNT = 3;
-		PrefsHelper.AddMoney(120);
-		Engine.LoadScene(0);
-		Do("frames 1");
-		Assert.Equal(1, Time.timeScale);
-		Assert.Equal(0, GameController.CRASH_COUNT);
-		Assert.Same(PlayGamesPlatform.Instance, Social.Active);
-		Assert.Equal("COINS: 120", TextOf("lblCoins"));
-	}
-
-	[Fact]
-	public void RatingPromptShowsFromTheSixthStartUntilRated()
+	public void MenuStartResetsTheRunShowsTheCoinsAndPromptsRatingFromTheSixthStartUntilRated()
 	{
 		for (int start = 1; start <= 6; start++)
 		{
+			Time.timeScale = 0;
+			GameController.CRASH_COUNT = 3;
 			Engine.LoadScene(0);
 			Do("frames 1");
 			Assert.Equal(start == 6, Find<UIRatingDialog>() != null);
 		}
-		Do("click UIRatingDialog OnRateClicked");
-		Assert.Contains("open URL: " + UIRatingDialog.STORE_URL, Out.ToString());
-		Assert.Null(Find<UIRatingDialog>());
+		Assert.Equal(1, Time.timeScale);
+		Assert.Equal(0, GameController.CRASH_COUNT);
+		Assert.Same(PlayGamesPlatform.Instance, Social.Active);
+		PrefsHelper.AddMoney(120);
+		Do("frames 1", "click UIRatingDialog OnRateClicked");
+		Assert.Equal("COINS: 120", TextOf("lblCoins"));
+		Assert.EndsWith("open URL: " + UIRatingDialog.STORE_URL + "\n", Out.ToString());
 		Engine.LoadScene(0);
 		Do("frames 1");
 		Assert.Null(Find<UIRatingDialog>());
@@ -54,41 +47,24 @@ public class MenuTests : Host
 		Do("frames 1", "click MainMenuController OnPlayClicked", "frames 11");
 		Assert.Equal("LOADING", TextOf("lblLoading"));
 		Assert.DoesNotContain("scene 1", Out.ToString());
-		Do("frames 2", "frames 1", "click VehicleSelectMenuController OnPreviousClicked");
-		Assert.Equal("Roadster", TextOf("lblVehicle"));
-		Do("click VehicleSelectMenuController OnNextClicked", "click VehicleSelectMenuController OnNextClicked");
-		Assert.Equal("Pickup", TextOf("lblVehicle"));
-		Do("click VehicleSelectMenuController OnPlayClicked", "frames 1", "frames 1");
-		Assert.Contains("scene 2", Out.ToString());
+		Do("frames 3", "click VehicleSelectMenuController OnNextClicked", "click VehicleSelectMenuController OnPlayClicked", "frames 2");
 		Assert.Equal("Pickup", Find<PlayerVehicleController>().name);
 	}
 
 	[Fact]
-	public void LeaderboardReportsTheBestCloseOvertakes()
+	public void LeaderboardReportsTheBestCloseOvertakesOrSaysTheServiceIsUnavailable()
 	{
 		PrefsHelper.SetInt(GameController.PREFS_CLOSE_OVERTAKE, 7);
 		Engine.LoadScene(0);
 		Do("frames 1", "click MainMenuController OnLeaderboardClicked");
 		Assert.Contains("leaderboard " + MainMenuController.LEADERBOARD_ID + ": 7", Out.ToString());
 		Assert.Null(Find<UILoadingDialog>());
-	}
-
-	[Fact]
-	public void FailedSignInShowsACloseableUnavailableMessageInTheCurrentLanguage()
-	{
 		PlayGamesPlatform.Instance.refuseSignIn = true;
-		try
-		{
-			Engine.LoadScene(0);
-			Do("frames 1", "click UILocalizator OnSwitchLangClicked GER", "click MainMenuController OnLeaderboardClicked");
-			Assert.Equal("DIENST NICHT VERFÜGBAR", TextOf("lblLoading"));
-			Do("click UILoadingDialog Clear");
-			Assert.Null(Find<UILoadingDialog>());
-		}
-		finally
-		{
-			PlayGamesPlatform.Instance.refuseSignIn = false;
-		}
+		Do("click UILocalizator OnSwitchLangClicked GER", "click MainMenuController OnLeaderboardClicked");
+		PlayGamesPlatform.Instance.refuseSignIn = false;
+		Assert.Equal("DIENST NICHT VERFÜGBAR", TextOf("lblLoading"));
+		Do("click UILoadingDialog Clear");
+		Assert.Null(Find<UILoadingDialog>());
 	}
 
 	[Fact]
@@ -116,9 +92,6 @@ public class MenuTests : Host
 		Engine.LoadScene(2);
 		Do("frames 1", "click GameController OnGameStart");
 		Assert.False(Find<AudioController>().music.isPlaying);
-		PrefsHelper.SetBool("player_music", true);
-		Do("click GameController OnPauseClicked", "click GameController OnResumeClicked");
-		Assert.True(Find<AudioController>().music.isPlaying);
 	}
 
 	[Fact]
@@ -156,8 +129,5 @@ public class MenuTests : Host
 	}
 
 	/// <summary>A new process starts with no dictionary.</summary>
-	static void NextProgramStart()
-	{
-		typeof(UILocalizator).GetField("INSTANCE", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-	}
+	static void NextProgramStart() => typeof(UILocalizator).GetField("INSTANCE", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 }

@@ -1,5 +1,5 @@
 /// <summary>
-/// Brazilian Portuguese, in the order of Dictionary.UIText.
+/// Brazilian Portuguese.
 /// </summary>
 public class BRA : Dictionary {
 	

@@ -1,5 +1,5 @@
 /// <summary>
-/// English, in the order of Dictionary.UIText.
+/// English.
 /// </summary>
 public class ENG : Dictionary {
 	

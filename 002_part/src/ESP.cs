@@ -1,5 +1,5 @@
 /// <summary>
-/// Spanish, in the order of Dictionary.UIText.
+/// Spanish.
 /// </summary>
 public class ESP : Dictionary {
 	

@@ -1,5 +1,5 @@
 /// <summary>
-/// German, in the order of Dictionary.UIText.
+/// German.
 /// </summary>
 public class GER : Dictionary {
 	

@@ -1,5 +1,5 @@
 /// <summary>
-/// Hindi, in the order of Dictionary.UIText.
+/// Hindi.
 /// </summary>
 public class IND : Dictionary {
 	

@@ -1,9 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Hands the game over to the native side, which shows ads at the game's enter, break and exit.
-/// That side is not part of these scripts: in test mode each hand-off is answered at once by
-/// sending its callback to the receiver.
+/// Hands the game to the native side that shows ads, which is not here: in test mode each hand-off
+/// is answered at once with its callback to the receiver.
 /// </summary>
 public static class NativeHandler
 {

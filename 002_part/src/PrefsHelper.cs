@@ -5,9 +5,6 @@ using UnityEngine;
 /// </summary>
 public static class PrefsHelper
 {
-	public const string PREFS_MONEY = "prefs_money";
-	public const string PREFS_APP_STARTS = "prefs_app_starts";
-	
 	public static int GetInt (string key, int defaultValue)
 	{
 		return PlayerPrefs.GetInt (key, defaultValue);
@@ -31,21 +28,21 @@ public static class PrefsHelper
 	
 	public static int GetMoney ()
 	{
-		return GetInt (PREFS_MONEY, 0);
+		return GetInt ("prefs_money", 0);
 	}
 	
 	public static void AddMoney (int money)
 	{
-		SetInt (PREFS_MONEY, GetMoney () + money);
+		SetInt ("prefs_money", GetMoney () + money);
 	}
 	
 	/// <summary>
-	/// Counts this start of the app and returns the count, 1 for the first start.
+	/// Counts this start of the app, 1 for the first.
 	/// </summary>
 	public static int RegisterAppStart ()
 	{
-		int starts = GetInt (PREFS_APP_STARTS, 0) + 1;
-		SetInt (PREFS_APP_STARTS, starts);
+		int starts = GetInt ("prefs_app_starts", 0) + 1;
+		SetInt ("prefs_app_starts", starts);
 		return starts;
 	}
 }

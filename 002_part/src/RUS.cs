@@ -1,5 +1,5 @@
 /// <summary>
-/// Russian, in the order of Dictionary.UIText.
+/// Russian.
 /// </summary>
 public class RUS : Dictionary {
 	

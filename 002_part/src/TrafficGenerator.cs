@@ -26,8 +26,6 @@ public class TrafficGenerator : MonoBehaviour
 	public int maxVehicles = 8;
 	public float spawnDistance = 120;
 	public float spawnSpacing = 25;
-	public float minSpeed = 10;
-	public float maxSpeed = 20;
 	public float backRemovingDistance = 20;
 	public float aheadRemovingDistance = 200;
 	
@@ -80,7 +78,7 @@ public class TrafficGenerator : MonoBehaviour
 		{
 			vehicle.InitializeNormalDirection ();
 		}
-		vehicle.SetSpeed (Random.Range (minSpeed, maxSpeed));
+		vehicle.SetSpeed (Random.Range (10f, 20f));
 		vehicle.state = TrafficVehicleController.State.NORMAL;
 	}
 	

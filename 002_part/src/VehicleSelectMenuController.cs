@@ -25,11 +25,6 @@ public class VehicleSelectMenuController : MonoBehaviour
 		Select ((SELECTED_VEHICLE_INDEX + 1) % vehicles.Length);
 	}
 	
-	public void OnPreviousClicked ()
-	{
-		Select ((SELECTED_VEHICLE_INDEX + vehicles.Length - 1) % vehicles.Length);
-	}
-	
 	public void OnPlayClicked ()
 	{
 		SceneManager.LoadScene (2);

@@ -1,10 +1,8 @@
 // Stand-in of the Unity engine, not the engine itself: objects, components and the transform
 // hierarchy, with only the members that the game's scripts call.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -17,18 +15,11 @@ namespace UnityEngine
 		/// <summary>Components of active objects in the current scene.</summary>
 		public static T[] FindObjectsOfType<T>() where T : Object => Engine.ActiveComponents().OfType<T>().ToArray();
 
-		/// <summary>Copies the object with its children and components into the scene; references
-		/// inside the copied hierarchy point at the copies.</summary>
+		/// <summary>Copies the object with its children and components into the scene.</summary>
 		public static T Instantiate<T>(T original) where T : Object
 		{
 			Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
-			GameObject copy = Copy(original as GameObject ?? (original as Component).gameObject, null, copies);
-			foreach (Component component in copies.Values.OfType<Component>())
-				for (Type type = component.GetType(); type != typeof(Component); type = type.BaseType)
-					foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						if (field.GetValue(component) is Object reference && copies.ContainsKey(reference))
-							field.SetValue(component, copies[reference]);
-			Engine.Awake(copy);
+			Engine.Awake(Copy(original as GameObject ?? (original as Component).gameObject, null, copies));
 			return (T)copies[original];
 		}
 
@@ -113,7 +104,7 @@ namespace UnityEngine
 		public void StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 	}
 
-	public enum Space { World, Self }
+	public enum Space { Self }
 
 	public class Transform : Component
 	{
@@ -152,13 +143,10 @@ namespace UnityEngine
 
 		public Transform FindChild(string childName) => children.FirstOrDefault(child => child.name == childName);
 
-		public void Rotate(Vector3 eulerAngles) => Rotate(eulerAngles.x, eulerAngles.y, eulerAngles.z, Space.Self);
+		public void Rotate(Vector3 eulerAngles) => rotation = rotation * Quaternion.Euler(eulerAngles);
 
-		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
-		{
-			Quaternion turn = Quaternion.Euler(xAngle, yAngle, zAngle);
-			rotation = relativeTo == Space.Self ? rotation * turn : turn * rotation;
-		}
+		/// <summary>About the object's own axes, the one Space that the scripts use.</summary>
+		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo) => Rotate(new Vector3(xAngle, yAngle, zAngle));
 
 		/// <summary>Moves along the object's own axes.</summary>
 		public void Translate(float x, float y, float z) => position = position + rotation * new Vector3(x, y, z);

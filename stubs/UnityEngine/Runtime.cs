@@ -11,11 +11,7 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float timeScale = 1;
-		/// <summary>The frame's time times timeScale.</summary>
-		public static float deltaTime;
-		/// <summary>Scaled seconds since the engine started.</summary>
-		public static float time;
+		public static float timeScale = 1, deltaTime, time;
 	}
 
 	public enum KeyCode { Escape }
