@@ -4,8 +4,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Starts the example's scenes afresh, with no saved preferences, and keeps what the
-/// game prints (Out) and logs (Log).</summary>
+/// <summary>Starts afresh with no saved preferences; keeps what is printed and logged.</summary>
 public abstract class Host
 {
 	protected readonly StringWriter Out = new StringWriter(), Log = new StringWriter();

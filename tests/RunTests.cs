@@ -20,7 +20,7 @@ public class RunTests : Host
 		traffic.maxVehicles = maxVehicles;
 	}
 
-	/// <summary>A traffic car set up as TrafficGenerator sets one, driving with the player.</summary>
+	/// <summary>A traffic car set up as TrafficGenerator sets one.</summary>
 	TrafficVehicleController Car(int lane, float z, float speed)
 	{
 		TrafficVehicleController car = Object.Instantiate(traffic.trafficPrefabs[0]);
