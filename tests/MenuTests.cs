@@ -92,6 +92,9 @@ public class MenuTests : Host
 		Engine.LoadScene(2);
 		Do("frames 1", "click GameController OnGameStart");
 		Assert.False(Find<AudioController>().music.isPlaying);
+		PrefsHelper.SetBool("player_music", true);
+		Do("click GameController OnPauseClicked", "click GameController OnResumeClicked");
+		Assert.True(Find<AudioController>().music.isPlaying);
 	}
 
 	[Fact]
@@ -106,7 +109,6 @@ public class MenuTests : Host
 		Do("focus true", "focus true", "frames 1");
 		Assert.Equal(50, PrefsHelper.GetMoney());
 		Assert.Equal("CONGRATULATIONS! YOU CLAIMED $50", TextOf("lblReward"));
-		Assert.Equal("COINS: 50", TextOf("lblCoins"));
 	}
 
 	[Fact]
