@@ -18,20 +18,20 @@ namespace UnityEngine
 		/// <summary>Copies the object with its children and components into the scene.</summary>
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
-			Engine.Awake(Copy(original as GameObject ?? (original as Component).gameObject, null, copies));
-			return (T)copies[original];
+			Component component = original as Component;
+			GameObject source = component?.gameObject ?? original as GameObject;
+			GameObject copy = Copy(source, null);
+			Engine.Awake(copy);
+			return (T)(component == null ? copy : (Object)copy.components[source.components.IndexOf(component)]);
 		}
 
-		static GameObject Copy(GameObject source, Transform parent, Dictionary<Object, Object> copies)
+		static GameObject Copy(GameObject source, Transform parent)
 		{
 			GameObject copy = new GameObject(source.name) { tag = source.tag };
 			copy.SetActive(source.activeSelf);
 			copy.transform.parent = parent;
 			copy.transform.localPosition = source.transform.localPosition;
 			copy.transform.localRotation = source.transform.localRotation;
-			copies[source] = copy;
-			copies[source.transform] = copy.transform;
 			foreach (Component component in source.components.Skip(1))
 			{
 				Component clone = (Component)component.MemberwiseClone();
@@ -39,10 +39,9 @@ namespace UnityEngine
 				if (clone is MonoBehaviour behaviour)
 					behaviour.awoken = behaviour.started = false;
 				copy.components.Add(clone);
-				copies[component] = clone;
 			}
 			foreach (Transform child in source.transform.children.ToList())
-				Copy(child.gameObject, copy.transform, copies);
+				Copy(child.gameObject, copy.transform);
 			return copy;
 		}
 	}
