@@ -92,11 +92,15 @@ public class RunTests : Host
 		Car(0, 300, 5);
 		TrafficVehicleController blocked = Car(0, 294, 15);
 		Car(1, 294, 15);
+		Car(1, 400, 5).InitializeOppositeDirection();
+		TrafficVehicleController oncoming = Car(1, 406, 15);
+		oncoming.InitializeOppositeDirection();
 		for (int i = 0; i < 100; i++)
 			Engine.Frame(0.02f);
 		Assert.Equal(TrafficVehicleController.State.NORMAL, overtaking.state);
 		Assert.Equal(TrafficGenerator.LANES[1], overtaking.transform.position.x, 4);
 		Assert.Equal(5, blocked.currentSpeed);
+		Assert.Equal(TrafficGenerator.LANES[0], oncoming.transform.position.x, 4);
 	}
 
 	[Fact]

@@ -101,7 +101,7 @@ public class MainMenuController : MonoBehaviour
     {
         musicToggle.isOn = PrefsHelper.GetBool("player_music", false);
         settings.SetActive(true);
-        settings.GetComponent<CanvasGroup>().alpha = Mathf.Lerp(settings.GetComponent<CanvasGroup>().alpha, 0,  Time.deltaTime * 1.1f);
+        settings.GetComponent<CanvasGroup>().alpha = Mathf.Lerp(settings.GetComponent<CanvasGroup>().alpha, 1,  Time.deltaTime * 1.1f);
     }
 
     public void OnSettingsCloseClicked()

@@ -67,7 +67,7 @@ public class TrafficGenerator : MonoBehaviour
 		vehicle.transform.position = new Vector3 (0, 0, z);
 		vehicle.setLane (lane, LANES [lane]);
 		
-		// TrafficVehicleController changes lanes in the normal direction only.
+		// Oncoming traffic keeps its lane.
 		bool oncoming = lane < 2;
 		vehicle.TrafficVehiclesOvertakingEnabled = !oncoming;
 		if (oncoming)

@@ -133,7 +133,7 @@ public class TrafficVehicleController : MonoBehaviour {
 		}
 		
 		// Translate works in local space, so a vehicle turned 180 degrees moves toward world -z.
-		transform.Translate (sideWardsOffset,
+		transform.Translate (IsInOppositeDirection ? -sideWardsOffset : sideWardsOffset,
 		                     0,
 		                     currentSpeed * Time.deltaTime);
 		

@@ -144,7 +144,7 @@ namespace UnityEngine
 
 		public void Rotate(Vector3 eulerAngles) => rotation = rotation * Quaternion.Euler(eulerAngles);
 
-		/// <summary>About the object's own axes, the one Space that the scripts use.</summary>
+		/// <summary>About the object's own axes.</summary>
 		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo) => Rotate(new Vector3(xAngle, yAngle, zAngle));
 
 		/// <summary>Moves along the object's own axes.</summary>

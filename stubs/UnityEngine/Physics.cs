@@ -24,7 +24,7 @@ namespace UnityEngine
 
 		public static Quaternion identity => new Quaternion { q = Numerics.Quaternion.Identity };
 
-		/// <summary>Degrees about z, then x, then y, as Unity applies them.</summary>
+		/// <summary>Degrees about z, then x, then y.</summary>
 		public static Quaternion Euler(float x, float y, float z)
 		{
 			const float radians = (float)(Math.PI / 180);

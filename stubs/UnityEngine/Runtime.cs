@@ -36,7 +36,7 @@ namespace UnityEngine
 		public static void OpenURL(string url) => Console.WriteLine("open URL: " + url);
 	}
 
-	/// <summary>Kept in playerprefs.txt in the working folder, a key, a tab and a value a line.</summary>
+	/// <summary>Kept in playerprefs.txt, a key, a tab and a value a line.</summary>
 	public static class PlayerPrefs
 	{
 		internal static Dictionary<string, string> values;
@@ -84,7 +84,7 @@ namespace UnityEngine
 
 	public static class Social
 	{
-		/// <summary>The platform that takes the calls; PlayGamesPlatform.Activate sets it.</summary>
+		/// <summary>Set by PlayGamesPlatform.Activate.</summary>
 		public static ISocialPlatform Active;
 
 		public static ILocalUser localUser => Active.localUser;
