@@ -48,9 +48,6 @@ public class CrashController : MonoBehaviour
 		
 		if(collider.tag == TrafficVehicleController.TAG)
 		{
-			Vector3 pos = transform.position;
-			pos.z += 2;
-			
 			playerController.OnCrashed();
 			
 			audioController.crash.PlayOneShot(audioController.crash.clip);

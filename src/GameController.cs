@@ -89,7 +89,7 @@ public class GameController : MonoBehaviour
 		}
 		
 		Transform playerCarTrans = 
-			(Transform) Instantiate (playerVehiclePrefabs [VehicleSelectMenuController.SELECTED_VEHICLE_INDEX].transform);
+			Instantiate (playerVehiclePrefabs [VehicleSelectMenuController.SELECTED_VEHICLE_INDEX].transform);
 		
 		playerVehicleController = playerCarTrans.GetComponent<PlayerVehicleController> ();
 		

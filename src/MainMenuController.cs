@@ -47,8 +47,7 @@ public class MainMenuController : MonoBehaviour
 
         // Random.Range with ints excludes 100, so values 0-49 show the bubble on about half of
         // menu starts.
-        bool random = Random.Range(0,100) < 50 ? true : false;
-        moreGamesBubble.SetActive(random);
+        moreGamesBubble.SetActive(Random.Range(0,100) < 50);
 
         // RegisterAppStart is the first operand, so the launch is counted on every start; the
         // prompt appears from the sixth start while the flag, true by default, stays set.
@@ -188,7 +187,7 @@ public class MainMenuController : MonoBehaviour
 
     public void SubmitScoreToLeaderboard()
     {
-        int progress = PrefsHelper.GetInt("prefs_close_overtakes", 0);
+        int progress = PrefsHelper.GetInt(GameController.PREFS_CLOSE_OVERTAKE, 0);
 
         Social.ReportScore(progress, LEADERBOARD_ID, (bool success) =>
         {

@@ -15,7 +15,7 @@ public class ResultPrinter : MonoBehaviour {
 	void Update ()
     {
         // The highscore is the stored close-overtakes count, 0 when never saved.
-        enemiesCrashed.text = UILocalizator.DICTIONARY.GetString(Dictionary.UIText.HIGHSCORE) + ": " + PrefsHelper.GetInt("prefs_close_overtakes", 0);
+        enemiesCrashed.text = UILocalizator.DICTIONARY.GetString(Dictionary.UIText.HIGHSCORE) + ": " + PrefsHelper.GetInt(GameController.PREFS_CLOSE_OVERTAKE, 0);
         coins.text = "$" +  PrefsHelper.GetMoney();
     }
 }

@@ -10,5 +10,5 @@ public partial class TurnAndMove : MonoBehaviour
     /// <summary>
     /// Scaling by deltaTime makes the angles degrees per second, not per frame.
     /// </summary>
-    public void Update() => transform.Rotate(new UnityEngine.Vector3(angleX, angleY, angleZ) * UnityEngine.Time.deltaTime);
+    public void Update() => transform.Rotate(new Vector3(angleX, angleY, angleZ) * Time.deltaTime);
 }
