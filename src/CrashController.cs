@@ -12,7 +12,7 @@ public class CrashController : MonoBehaviour
 	ParticleSystem explosion;
 	public AudioController audioController;
 	
-	private bool isColisionDetected;
+	private bool isCollisionDetected;
 	
 	#region mono behaviour
 	
@@ -27,7 +27,7 @@ public class CrashController : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		isColisionDetected = false;	
+		isCollisionDetected = false;	
 		GetComponent<CollisionDetector> ().onCollisionEnterEvent += OnCollisionDetected;
 	}
 	
@@ -43,7 +43,7 @@ public class CrashController : MonoBehaviour
 	{
 		// Only the first traffic hit counts. Later contacts would replay the crash sound and start
 		// another game-over coroutine.
-		if(isColisionDetected)
+		if(isCollisionDetected)
 			return;
 		
 		if(collider.tag == TrafficVehicleController.TAG)
@@ -52,7 +52,7 @@ public class CrashController : MonoBehaviour
 			
 			audioController.crash.PlayOneShot(audioController.crash.clip);
 				gameController.OnGameOver();
-			isColisionDetected = true;
+			isCollisionDetected = true;
 		}
 	}
 }

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using System.Collections;
 
 /// <summary>
-/// Logic coontroller for main menu screen.
+/// Logic controller for main menu screen.
 /// </summary>
 public class MainMenuController : MonoBehaviour
 {
